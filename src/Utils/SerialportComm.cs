@@ -72,6 +72,7 @@ namespace FenneLia.Utils
             }
             if(Util.cutVal(receiverStr) != null){
                 devicePort = portName;
+                isGetRes = true;
             }
             if (isGetRes)
             {
