@@ -1,5 +1,3 @@
-using System;
-
 namespace FenneLia.Utils
 {
     public class Util
