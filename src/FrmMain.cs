@@ -173,6 +173,7 @@ namespace FenneLia
             string[] serialPorts = searchAvailableSerialPort();
             int index = 0;
             int j = 0;
+            cobPort.Items.Clear();
             for (j = 0; j < serialPorts.Length; j++)
             {
                 cobPort.Items.Add(serialPorts[j]);
@@ -321,9 +322,8 @@ namespace FenneLia
 
                 if (!isUpgrading)
                 {
-                    // Called straight from the timer thread, not through Invoke, so the parse
-                    // below touches controls off the UI thread.
-                    SetTextCallbak(Constants.UPGRADE_READY_REC);
+                    // Invoked on the UI thread, like received data, so the two parses never overlap.
+                    this.Invoke(SetText, new string[] { Constants.UPGRADE_READY_REC });
                 }
                 else
                 {
@@ -579,9 +579,14 @@ namespace FenneLia
                 receiveStr = strs[strs.Length - 1];
 
             }
-            catch 
+            catch (Exception ex)
             {
                 receiveStr = "";
+                // The firmware file could not be read (deleted or locked): the upgrade fails.
+                waitingClose();
+                MessageBox.Show("Upgrade failed, please try again,Err:" + ex.Message);
+                enableBtnSendFile(true);
+                enableFileBtn(true);
             }
         }
 
@@ -690,8 +695,12 @@ namespace FenneLia
             }
             catch
             {
-                // Any write failure closes the port and resets the port controls.
+                // Any write failure closes the port, resets the port controls, closes the wait
+                // window and re-enables sending, then goes to the caller, which reports it.
                 CloseSerialport();
+                waitingClose();
+                enableBtnSendFile(true);
+                throw;
             }
 
         }
@@ -941,7 +950,8 @@ namespace FenneLia
         {
 
             // When the open port comes back after a reconnect, it is reopened without resetting
-            // the UI. That only happens if the port was not closed by the user or on removal.
+            // the UI. That only happens if the port was not closed by the user or on removal;
+            // otherwise it is listed again below when it is missing.
             if (inPort == curPort)
             {
                 //当前端口
@@ -953,9 +963,8 @@ namespace FenneLia
                     OpenSerialport();
 
                     upgCount = 0;
+                    return;
                 }
-
-                return;
             }
 
             //端口添加
@@ -1025,9 +1034,8 @@ namespace FenneLia
                         {
                             ptr = m.LParam;
                             // The port name is a UTF-16 string right after the fixed 12-byte
-                            // header of DEV_BROADCAST_PORT. ToInt32 limits this pointer math to a
-                            // 32-bit process.
-                            string portName = Marshal.PtrToStringUni((IntPtr)(ptr.ToInt32() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
+                            // header of DEV_BROADCAST_PORT.
+                            string portName = Marshal.PtrToStringUni((IntPtr)(ptr.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
 
                             // WndProc already runs on the UI thread, so this Invoke calls the
                             // handler right away.
@@ -1045,6 +1053,13 @@ namespace FenneLia
                         isSendStart = false;
                         enableBtnSendFile(true);
 
+                        // A removed serial port leaves the list, and is closed when it is the open one.
+                        DEV_BROADCAST_HDR dbh = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
+                        if (dbh.dbch_devicetype == DBT_DEVTYP_PORT)
+                        {
+                            string portName = Marshal.PtrToStringUni((IntPtr)(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
+                            this.Invoke(DBTDeviceOut, new string[] { portName });
+                        }
                     }
                 }
                 base.WndProc(ref m);
@@ -1260,6 +1275,10 @@ namespace FenneLia
             }
             if (!File.Exists(txtFile.Text.Trim()))
             {
+                // The file went missing before the device was ready: the upgrade fails.
+                MessageBox.Show("Upgrade failed, please try again");
+                enableBtnSendFile(true);
+                enableFileBtn(true);
                 return;
             }
 
@@ -1353,6 +1372,9 @@ namespace FenneLia
             }
             finally 
             {
+                // Also closes the file when the loop ends because the port closed.
+                br.Close();
+                fs.Close();
                 initProgressBar(0, 100, false);
                 waitingClose();
                 enabledTimer(true);

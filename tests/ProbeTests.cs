@@ -16,12 +16,16 @@ namespace CyvoToUpg.Tests
         }
 
         [Fact]
-        public void CheckPortOfAMissingPortLeavesDevicePortEmpty()
+        public void CheckPortOfAMissingPortLeavesDevicePortEmptyAndTheNextPortIsStillHeard()
         {
             SerialportComm probe = new SerialportComm();
 
             probe.checkPort("COM9");
             Assert.Equal("", probe.devicePort);
+
+            // The same probe still hears the device on a port that opens after one that failed.
+            probe.checkPort("COM3");
+            Assert.Equal("COM3", probe.devicePort);
         }
 
         [Fact]

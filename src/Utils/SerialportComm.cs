@@ -161,7 +161,12 @@ namespace FenneLia.Utils
             }
             catch
             {
+                // The replacement port gets the constructor's settings and handler, so a later
+                // port that opens is still heard.
                 comm = new SerialPort();
+                comm.NewLine = "\r\n";
+                comm.RtsEnable = true;
+                comm.DataReceived += new SerialDataReceivedEventHandler(comm_DataReceived);
                 return 2;
             }
         }
