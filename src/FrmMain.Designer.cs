@@ -390,8 +390,8 @@ namespace FenneLia
             this.Name = "FrmMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Valnolio生产烧录工具";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmQRCode_FormClosing);
-            this.Load += new System.EventHandler(this.FrmQRCode_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmMain_FormClosing);
+            this.Load += new System.EventHandler(this.FrmMain_Load);
             this.groupBox4.ResumeLayout(false);
             this.groupBox4.PerformLayout();
             this.groupBox1.ResumeLayout(false);

@@ -73,7 +73,7 @@ namespace FenneLia
         #endregion
 
         //load类 窗口加载方法
-        private void FrmQRCode_Load(object sender, EventArgs e)
+        private void FrmMain_Load(object sender, EventArgs e)
         {
 
             CyvoToPair.Utils.SystemSleepManagement.PreventSleep(false);
@@ -122,7 +122,7 @@ namespace FenneLia
             waitingClose();
         }
 
-        private void FrmQRCode_FormClosing(object sender, FormClosingEventArgs e)
+        private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             CloseSerialport();
             waitingClose();
@@ -992,9 +992,9 @@ namespace FenneLia
         ///    需要用到的是：   
         ///    DBT_DEVICEARRIVAL, DBT_DEVICEREMOVECOMPLETE   
         /// </summary>
-        public const int WM_DEVICE_CHANGE = 0x219;				//移动设备事件
+        public const int WM_DEVICECHANGE = 0x219;				//移动设备事件
         public const int DBT_DEVICEARRIVAL = 0x8000;            //代表io硬件已经成功连接
-        public const int DBT_DEVICE_REMOVE_COMPLETE = 0x8004;   //代表硬件已经被拔掉
+        public const int DBT_DEVICEREMOVECOMPLETE = 0x8004;   //代表硬件已经被拔掉
         public const uint DBT_DEVTYP_PORT = 3;
         /// <summary>
         /// 设备广播参数结构，用来描述广播什么设备变更   
@@ -1022,7 +1022,7 @@ namespace FenneLia
             //响应硬件添加/拔出事件
             try
             {
-                if (m.Msg == WM_DEVICE_CHANGE)    //收到移动设备更改的事件
+                if (m.Msg == WM_DEVICECHANGE)    //收到移动设备更改的事件
                 {
                     IntPtr ptr = m.WParam;
                     int wparam = ptr.ToInt32();
@@ -1043,7 +1043,7 @@ namespace FenneLia
 
                         }
                     }
-                    else if (wparam == DBT_DEVICE_REMOVE_COMPLETE)//判断该消息是否 拔出设备
+                    else if (wparam == DBT_DEVICEREMOVECOMPLETE)//判断该消息是否 拔出设备
                     {
                         // On removal the timeout is stopped and the button is re-enabled, so the
                         // user can retry after reconnecting.
