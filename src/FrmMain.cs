@@ -80,7 +80,7 @@ namespace FenneLia
 
             m = this;
          
-            // isProd is never set in the shown code, so the else branch runs and the form uses the
+            // isProd is never set, so the else branch runs and the form uses the
             // English layout.
             if (isProd)
             {
@@ -104,12 +104,12 @@ namespace FenneLia
 
             waitingOpen();
 
-            nBaudRate = 115200;
+            nBaudRate = Constants.BAUDRATE;
             // Settings are 115200 baud, 8 data bits, no parity, 1 stop bit, and a read timeout of
             // -1, which means wait forever.
-            byteByteSize = Convert.ToByte(8);
-            nBaudRate = 115200;
-            nStopBit = Convert.ToSingle(1);
+            byteByteSize = 8;
+            nBaudRate = Constants.BAUDRATE;
+            nStopBit = 1;
             nParity = "None";
             nReadTimeOut = -1;
 
@@ -475,8 +475,7 @@ namespace FenneLia
                             enableFileBtn(true);
                             enabledTimer(false);
 
-                            string switchInfo = "Upgrade Successed!";
-                            lblChangeLang.Text = switchInfo;
+                            lblChangeLang.Text = "Upgrade Successed!";
                         }                                             
                         verFlag = 0;
 
@@ -712,23 +711,22 @@ namespace FenneLia
         {
             comm.PortName = nPortName;
             comm.BaudRate = nBaudRate;
-            comm.DataBits = Convert.ToInt16(byteByteSize);
+            comm.DataBits = byteByteSize;
             //导入停止位信息
-            float fStopBit = nStopBit;
             // Float equality is fine here because the values come from exact literals.
-            if (fStopBit == 0.0f)
+            if (nStopBit == 0.0f)
             {
                 comm.StopBits = System.IO.Ports.StopBits.None;
             }
-            else if (fStopBit == 1.5f)
+            else if (nStopBit == 1.5f)
             {
                 comm.StopBits = System.IO.Ports.StopBits.OnePointFive;
             }
-            else if (fStopBit == 1.0f)
+            else if (nStopBit == 1.0f)
             {
                 comm.StopBits = System.IO.Ports.StopBits.One;
             }
-            else if (fStopBit == 2.0f)
+            else if (nStopBit == 2.0f)
             {
                 comm.StopBits = System.IO.Ports.StopBits.Two;
             }
@@ -1024,18 +1022,16 @@ namespace FenneLia
             {
                 if (m.Msg == WM_DEVICECHANGE)    //收到移动设备更改的事件
                 {
-                    IntPtr ptr = m.WParam;
-                    int wparam = ptr.ToInt32();
+                    int wparam = m.WParam.ToInt32();
 
                     if (wparam == DBT_DEVICEARRIVAL)//判断该消息是否 插入设备
                     {
                         DEV_BROADCAST_HDR dbh = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
                         if (dbh.dbch_devicetype == DBT_DEVTYP_PORT)//如果是串口设备
                         {
-                            ptr = m.LParam;
                             // The port name is a UTF-16 string right after the fixed 12-byte
                             // header of DEV_BROADCAST_PORT.
-                            string portName = Marshal.PtrToStringUni((IntPtr)(ptr.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
+                            string portName = Marshal.PtrToStringUni((IntPtr)(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
 
                             // WndProc already runs on the UI thread, so this Invoke calls the
                             // handler right away.
@@ -1306,7 +1302,7 @@ namespace FenneLia
             {
                 while (comm.IsOpen)
                 {                    
-                    // sendBuf is always 1024 from the callers shown, so only the chunked branch
+                    // sendBuf is always 1024 from its callers, so only the chunked branch
                     // runs.
                     if (sendBuf == 0)
                     {
@@ -1334,9 +1330,7 @@ namespace FenneLia
                         if (byteSendFile.Length == 0)
                         {
                             byte[] byteSendFileEnd = Encoding.Default.GetBytes("\r\n");
-                            int ln = byteSendFileEnd.Length;
-                            
-                            comm.Write(byteSendFileEnd, 0, ln);    
+                            comm.Write(byteSendFileEnd, 0, byteSendFileEnd.Length);
 
                             br.Close();
                             fs.Close();
@@ -1487,7 +1481,7 @@ namespace FenneLia
                 return;
             }
             
-            this.progBarSendFile.Value = Convert.ToInt32(ipos);
+            this.progBarSendFile.Value = ipos;
             this.lblSendRate.Text = ipos + "%";
         }
 
